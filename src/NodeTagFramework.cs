@@ -138,26 +138,26 @@ namespace NodeTagFrameworkLibrary
 					int bufOffset = 0;
 					// serialized payload with network-byte-order data
 					// six binary bytes
-					Array.Copy(binaryData, bufOffset, newNodeTag.NodeAddr, 0, 6);
+					Array.Copy(binaryData, bufOffset, newNodeTag.NodeAddr, 0, NodeTag.NODE_ADDR_LEN);
 					// flip to little-endian
 					newNodeTag.NodeAddr = newNodeTag.NodeAddr.Reverse().ToArray();
 					// next record
-					bufOffset += 6;
+					bufOffset += NodeTag.NODE_ADDR_LEN;
 
 					DeviceRecord currentDeviceRecord = newNodeTag.DeviceRecord;
 					// deserialize device record
 					// six binary bytes
-					Array.Copy(binaryData, bufOffset, currentDeviceRecord.DeviceAddr, 0, 6);
+					Array.Copy(binaryData, bufOffset, currentDeviceRecord.DeviceAddr, 0, DeviceRecord.DEVICE_ADDR_LEN);
 					// flip to little-endian
 					currentDeviceRecord.DeviceAddr = currentDeviceRecord.DeviceAddr.Reverse().ToArray();
-					bufOffset += 6;
+					bufOffset += DeviceRecord.DEVICE_ADDR_LEN;
 					// one signed byte
 					currentDeviceRecord.RSSI = (sbyte)binaryData[bufOffset++];
 					// one byte
 					currentDeviceRecord.TagType = (TagType)binaryData[bufOffset++];
 					// four bytes
-					Array.Copy(binaryData, bufOffset, currentDeviceRecord.TagData, 0, 4);
-					bufOffset += 4;
+					Array.Copy(binaryData, bufOffset, currentDeviceRecord.TagData, 0, DeviceRecord.TAG_DATA_LEN);
+					bufOffset += DeviceRecord.TAG_DATA_LEN;
 
 					MrapTlmFrame tlmFrame = currentDeviceRecord.Telemetry;
 					// deserialize Telemetry record
@@ -183,8 +183,8 @@ namespace NodeTagFrameworkLibrary
 					MrapDatFrame dataFrame = currentDeviceRecord.DeviceData;
 					// deserialize Data record
 					// 17 bytes
-					Array.Copy(binaryData, bufOffset, dataFrame.Datafield, 0, 17);
-					bufOffset += 17;
+					Array.Copy(binaryData, bufOffset, dataFrame.Datafield, 0, MrapDatFrame.DATAFIELD_LEN);
+					bufOffset += MrapDatFrame.DATAFIELD_LEN;
 
 					// Reached only after the whole buffer has been read with the expected length.
 					valid = true;
