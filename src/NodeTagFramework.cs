@@ -21,7 +21,7 @@ namespace NodeTagFrameworkLibrary
 			{
 				GUID = new byte[GUID_LEN];
 				MacAddr = new byte[MAC_ADDR_LEN];
-				TagType = new MdrdioMRAPLibrary.MRAP.TagType();
+				TagType = new TagType();
 				TagData = new byte[TAG_DATA_LEN];
 			}
 
@@ -131,7 +131,7 @@ namespace NodeTagFrameworkLibrary
 			try
 			{
 				//Convert base-64 string to byte buffer
-				byte[] binaryData = System.Convert.FromBase64String(base64EncodedData);
+				byte[] binaryData = Convert.FromBase64String(base64EncodedData);
 				//ensure binary data has the correct length, see header NODE_TAG_BASE64_LEN
 				if (binaryData.Length == NODE_TAG_BASE64_LEN)
 				{
